@@ -1,0 +1,11 @@
+using System.Web.UI;
+
+namespace FT
+{
+    /// <summary>
+    /// BaseUC: the base of the site's user controls.
+    /// </summary>
+    public class BaseUC : UserControl
+    {
+    }
+}
