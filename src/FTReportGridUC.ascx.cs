@@ -151,6 +151,7 @@ public partial class UserControls_FTReportGridUC : FT.BaseUC
             objMail.Subject = strEmailSubject;
             objMail.Body = stringWrite.ToString();
             objMail.IsBodyHtml = true;
+            objMail.BodyEncoding = System.Text.Encoding.UTF8;
             objSmtp.Send(objMail);
         }
     }
