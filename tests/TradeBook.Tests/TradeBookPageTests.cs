@@ -6,6 +6,7 @@ using System.Net;
 using System.Net.Http;
 using System.Text;
 using System.Text.RegularExpressions;
+using System.Threading.Tasks;
 using Xunit;
 
 namespace TradeBook.Tests
@@ -101,14 +102,14 @@ namespace TradeBook.Tests
         }
 
         [Fact]
-        public void Export_AnswersTradeBookXls_WithTheFilteredRowsAndNoHiddenColumns()
+        public async Task Export_AnswersTradeBookXls_WithTheFilteredRowsAndNoHiddenColumns()
         {
             HttpClient objClient = Site.SignIn(C_S_USER, "9.1.0.5+");
             long lngLog = Site.Length(Site.ErrorLogPath);
 
             HttpResponseMessage objResponse = Site.Click(objClient, "Default.aspx?Market=NSE%20CASH&ProductType=MARGIN%2FINTRADAY", C_S_EXPORT_BUTTON);
 
-            string strBody = objResponse.Content.ReadAsStringAsync().Result;
+            string strBody = await objResponse.Content.ReadAsStringAsync();
             Assert.Equal("application/vnd.ms-excel", objResponse.Content.Headers.ContentType.MediaType);
             Assert.Equal("TradeBook.xls", objResponse.Content.Headers.ContentDisposition.FileName);
             Assert.DoesNotContain("<form", strBody);
@@ -121,7 +122,7 @@ namespace TradeBook.Tests
         }
 
         [Fact]
-        public void Email_SendsTheGridToTheTypedAddress_AndLogsAnEmptyAddress()
+        public async Task Email_SendsTheGridToTheTypedAddress_AndLogsAnEmptyAddress()
         {
             string strHostPage = Path.Combine(Site.Root, "EmailHostPage.aspx");
             File.Copy(Path.Combine(Site.Root, "tests", "EmailHostPage.aspx"), strHostPage, true);
@@ -148,7 +149,7 @@ namespace TradeBook.Tests
                 objResponse = Site.Click(objClient, "EmailHostPage.aspx", C_S_EMAIL_BUTTON);
 
                 Assert.Equal(HttpStatusCode.OK, objResponse.StatusCode);
-                Assert.Contains(">NIFTY</td>", objResponse.Content.ReadAsStringAsync().Result);
+                Assert.Contains(">NIFTY</td>", await objResponse.Content.ReadAsStringAsync());
                 Assert.Contains("| TradeBookUC.ascx | FTReportGridUC1_gvEmailEvent |", Site.Tail(Site.ErrorLogPath, lngLog));
                 Assert.Equal("", Site.Tail(Site.SmtpLogPath, lngMail));
             }
