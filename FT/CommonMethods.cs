@@ -103,7 +103,7 @@ namespace FT.TradingBL
         /// <summary>
         /// The product code's name. For the new manager versions (9.1.0.5+ or the 10x list) M is
         /// INTRADAY in the cash segments and MARGIN elsewhere, D DELIVERY in cash and CARRYFORWARD
-        /// elsewhere; older versions M MARGIN, D DELIVERY. Any other unknown code stays.
+        /// elsewhere; older versions M MARGIN, D DELIVERY. Any other code stays.
         /// </summary>
         public static string GetProductType(string strProductCode, int intMarketSegmentId, string strManagerVersion)
         {
