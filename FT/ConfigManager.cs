@@ -36,19 +36,19 @@ namespace FT.GenericBL
 
         /// <summary>
         /// The manager versions of the integrated 10x list (a comma list in appSettings), as keys.
+        /// Read once: a change of Web.config restarts the site.
         /// </summary>
-        public static Dictionary<string, string> MANAGER_VERSION_INTEGRATED_10X_LIST
+        public static readonly Dictionary<string, string> MANAGER_VERSION_INTEGRATED_10X_LIST = LoadVersionList();
+
+        private static Dictionary<string, string> LoadVersionList()
         {
-            get
+            Dictionary<string, string> dictVersions = new Dictionary<string, string>();
+            string strVersions = ConfigurationManager.AppSettings["MANAGER_VERSION_INTEGRATED_10X_LIST"] ?? "";
+            foreach (string strVersion in strVersions.Split(new char[] { ',' }, StringSplitOptions.RemoveEmptyEntries))
             {
-                Dictionary<string, string> dictVersions = new Dictionary<string, string>();
-                string strVersions = ConfigurationManager.AppSettings["MANAGER_VERSION_INTEGRATED_10X_LIST"] ?? "";
-                foreach (string strVersion in strVersions.Split(new char[] { ',' }, StringSplitOptions.RemoveEmptyEntries))
-                {
-                    dictVersions[strVersion.Trim()] = strVersion.Trim();
-                }
-                return dictVersions;
+                dictVersions[strVersion.Trim()] = strVersion.Trim();
             }
+            return dictVersions;
         }
     }
 }

@@ -14,8 +14,8 @@ public partial class UserControls_FTReportGridUC : FT.BaseUC
 {
     #region Class Level Variables
 
-    private string strColumnAlignment = "";
-    private string strColumnSize = "";
+    private string[] arrColumnAlignment = { };
+    private string[] arrColumnSize = { };
     private string strEmailSubject = "";
 
     #endregion
@@ -43,7 +43,7 @@ public partial class UserControls_FTReportGridUC : FT.BaseUC
     /// </summary>
     public string ColumnAlignment
     {
-        set { strColumnAlignment = value; }
+        set { arrColumnAlignment = value.Split(','); }
     }
 
     /// <summary>
@@ -51,7 +51,7 @@ public partial class UserControls_FTReportGridUC : FT.BaseUC
     /// </summary>
     public string ColumnSize
     {
-        set { strColumnSize = value; }
+        set { arrColumnSize = value.Split(','); }
     }
 
     public string GridHeaderCss
@@ -167,17 +167,15 @@ public partial class UserControls_FTReportGridUC : FT.BaseUC
     {
         try
         {
-            string[] arrAlignment = strColumnAlignment.Split(',');
-            string[] arrSize = strColumnSize.Split(',');
             for (int i = 0; i < e.Row.Cells.Count; i++)
             {
-                if (i < arrAlignment.Length && arrAlignment[i] != "")
+                if (i < arrColumnAlignment.Length && arrColumnAlignment[i] != "")
                 {
-                    e.Row.Cells[i].HorizontalAlign = (HorizontalAlign)Enum.Parse(typeof(HorizontalAlign), arrAlignment[i], true);
+                    e.Row.Cells[i].HorizontalAlign = (HorizontalAlign)Enum.Parse(typeof(HorizontalAlign), arrColumnAlignment[i], true);
                 }
-                if (i < arrSize.Length && arrSize[i] != "" && arrSize[i] != "0")
+                if (i < arrColumnSize.Length && arrColumnSize[i] != "" && arrColumnSize[i] != "0")
                 {
-                    e.Row.Cells[i].Width = Unit.Parse(arrSize[i]);
+                    e.Row.Cells[i].Width = Unit.Parse(arrColumnSize[i]);
                 }
             }
             if (gvRowEvent != null)
