@@ -805,7 +805,7 @@ public partial class UserControls_TradeBookUC : FT.BaseUC
                     {
                         grRow.Cells[i].Style.Add("display", "none");
                     }
-                    else if (strColumnID == "399")
+                    else if (strColumnID == "399" || strColumnID == "13")
                     {
                         grRow.Cells[i].Style.Add("display", "none");
                     }
