@@ -1312,8 +1312,7 @@ public partial class UserControls_TradeBookUC : FT.BaseUC
                 // original id is kept in strColumnIdCopy to pick which half of the name to return.
                 if (strColumnId == "250")
                 {
-                    int temp = 12;
-                    strColumnId = temp.ToString();
+                    strColumnId = "12";
                 }
                 dvTemplateCols = dtTemplateCols.DefaultView;
                 // Single quotes are doubled so the id cannot break out of the RowFilter string
