@@ -175,10 +175,10 @@ public partial class UserControls_TradeBookUC : FT.BaseUC
         FTReportGridUC1.Width = Unit.Percentage(100);
 
 
-        // The grid styles follow the tablet check, even though the variable is named for mobile.
-        bool bMobileDeviceLocal = Utility.IsTabletDevice();
+        // The grid styles follow the tablet check.
+        bool bTabletDeviceLocal = Utility.IsTabletDevice();
 
-        if (bMobileDeviceLocal == false)
+        if (bTabletDeviceLocal == false)
         {
             FTReportGridUC1.GridHeaderCss = "grdHead stTxt";
             FTReportGridUC1.GridRowCss = "grdRows stTxt";
