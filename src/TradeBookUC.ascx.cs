@@ -1360,11 +1360,10 @@ public partial class UserControls_TradeBookUC : FT.BaseUC
     {
         try
         {
-            DataTable dt = new DataTable();
             // Export rebinds from table 0 directly. The filter set on DefaultView applies only if
             // the grid binds through that view. The export flag is set before binding, so row
             // events drop hidden columns entirely.
-            dt = BindTradeBook().Tables[0];
+            DataTable dt = BindTradeBook().Tables[0];
             dt.DefaultView.RowFilter = FilterTradeBook();
 
             bExcelClick = true;
@@ -1396,10 +1395,9 @@ public partial class UserControls_TradeBookUC : FT.BaseUC
     {
         try
         {
-            DataTable dt = new DataTable();
             // Unlike export, e-mail binds without setting the export flag or reapplying the
             // filter. Hidden columns therefore stay in the markup as display:none.
-            dt = BindTradeBook().Tables[0];
+            DataTable dt = BindTradeBook().Tables[0];
             FTReportGridUC1.BindReportGrid(dt);
 
             StringWriter stringWrite = new StringWriter();
